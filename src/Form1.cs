@@ -876,8 +876,8 @@ namespace Game131029
             this.unflickerPanel1.Refresh();
 
             this.p = this.unflickerPanel1.PointToClient(Cursor.Position);
-            this.p.X -= this.p.X % 32;
-            this.p.Y -= this.p.Y % 32;
+            this.p.X -= (this.p.X % 32 + 32) % 32;
+            this.p.Y -= (this.p.Y % 32 + 32) % 32;
 
             this.unflickerPanel2.Refresh();
         }
