@@ -82,7 +82,7 @@ namespace Game131029
         /// Top-left pixel of the cell under the cursor, snapped to 32; (-1, -1) lies outside
         /// screenRect and means no highlighted cell.
         /// </summary>
-        private Point p = new Point(-1, -1);
+        private Point cursorCell = new Point(-1, -1);
 
         public Form1()
         {
@@ -107,7 +107,7 @@ namespace Game131029
             this.timer.SynchronizingObject = this;
 
             // Read after InitializeComponent, so this is the panel's designed 320x320 client area,
-            // used only to test whether p lies on the grid.
+            // used only to test whether cursorCell lies on the grid.
             this.screenRect = new Rectangle(new Point(0, 0), this.unflickerPanel1.ClientSize);
 
             // Indexed cells[row][column], that is cells[y][x]; 12 cells of 32 pixels fill the
@@ -619,7 +619,7 @@ namespace Game131029
         {
             this.checkBox1.Checked = false;
             this.playing = false;
-            this.p = new Point(-1, -1);
+            this.cursorCell = new Point(-1, -1);
             this.timer1.Enabled = false;
             this.unflickerPanel1.Enabled = false;
             this.timer.Enabled = false;
@@ -848,9 +848,9 @@ namespace Game131029
                 }
             }
 
-            if (this.screenRect.Contains(this.p))
+            if (this.screenRect.Contains(this.cursorCell))
             {
-                e.Graphics.DrawRectangle(Pens.Red, new Rectangle(this.p.X, this.p.Y, 31, 31));
+                e.Graphics.DrawRectangle(Pens.Red, new Rectangle(this.cursorCell.X, this.cursorCell.Y, 31, 31));
             }
         }
 
@@ -860,9 +860,9 @@ namespace Game131029
 
             if (!this.pause)
             {
-                if (this.screenRect.Contains(this.p))
+                if (this.screenRect.Contains(this.cursorCell))
                 {
-                    this.cells[this.p.Y / 32][this.p.X / 32].DrawStatus(e.Graphics, this.unflickerPanel2.Font);
+                    this.cells[this.cursorCell.Y / 32][this.cursorCell.X / 32].DrawStatus(e.Graphics, this.unflickerPanel2.Font);
                 }
             }
         }
@@ -875,9 +875,9 @@ namespace Game131029
         {
             this.unflickerPanel1.Refresh();
 
-            this.p = this.unflickerPanel1.PointToClient(Cursor.Position);
-            this.p.X -= (this.p.X % 32 + 32) % 32;
-            this.p.Y -= (this.p.Y % 32 + 32) % 32;
+            this.cursorCell = this.unflickerPanel1.PointToClient(Cursor.Position);
+            this.cursorCell.X -= (this.cursorCell.X % 32 + 32) % 32;
+            this.cursorCell.Y -= (this.cursorCell.Y % 32 + 32) % 32;
 
             this.unflickerPanel2.Refresh();
         }

@@ -181,10 +181,10 @@ namespace Game131029.Tests
                 Play.Command(form, 0, 1, 1);
                 Cursor.Position = grid.PointToScreen(new Point(5, -5));
                 Play.Call(form, "timer1_Tick", null, EventArgs.Empty);
-                Assert.Equal(new Point(0, -32), Play.Get<Point>(form, "p"));
+                Assert.Equal(new Point(0, -32), Play.Get<Point>(form, "cursorCell"));
                 Cursor.Position = grid.PointToScreen(new Point(40, 45));
                 Play.Call(form, "timer1_Tick", null, EventArgs.Empty);
-                Assert.Equal(new Point(32, 32), Play.Get<Point>(form, "p"));
+                Assert.Equal(new Point(32, 32), Play.Get<Point>(form, "cursorCell"));
 
                 using (Bitmap bitmap = new Bitmap(320, 320))
                 using (Graphics g = Graphics.FromImage(bitmap))
