@@ -590,7 +590,7 @@ namespace Game131029
             this.toolStripStatusLabel2.Text = "[$" + money.ToString() + "]";
         }
 
-        private void UpdatedTime()
+        private void UpdateTime()
         {
             // time counts quarter seconds: 240 ticks make a minute, and (time % 240) >> 2 gives
             // the seconds. For 250 ticks this shows [1:02].
@@ -682,7 +682,7 @@ namespace Game131029
 
                             this.scoreDialog.SetScores(this.scoreList.ToArray(), i);
                             this.scoreDialog.ShowDialog(this);
-                            this.UpdatedTime();
+                            this.UpdateTime();
                             // Returns at once so the append path below does not add the same score
                             // a second time.
                             return;
@@ -705,7 +705,7 @@ namespace Game131029
                     }
                 }
             }
-            this.UpdatedTime();
+            this.UpdateTime();
         }
 
         private void RadioButton_CheckedChanged(object sender, EventArgs e)
@@ -902,7 +902,7 @@ namespace Game131029
             
             this.toolStripStatusLabel1.Text = "ゲームを開始しました。";
             this.time = 0;
-            this.UpdatedTime();
+            this.UpdateTime();
             // Zeroed and then raised through PlusMoney so the status bar shows the starting $500.
             this.money = 0;
             this.PlusMoney(500);
