@@ -738,19 +738,19 @@ namespace Game131029
         {
             if (e.Button == MouseButtons.Left)
             {
-                // Pixel to cell: i is the column and j the row, so cells are read as cells[j][i].
-                int i = e.X / 32;
-                int j = e.Y / 32;
+                // Pixel to cell: x is the column and y the row, so cells are read as cells[y][x].
+                int x = e.X / 32;
+                int y = e.Y / 32;
                 switch (command)
                 {
                     case 0:
                         // Each purchase checks the balance first; money is spent only when the
                         // cell accepts the action.
-                        if (money < 50 || !this.cells[j][i].Build())
+                        if (money < 50 || !this.cells[y][x].Build())
                         {
                             return;
                         }
-                        this.cageList.Add(new Point(i, j));
+                        this.cageList.Add(new Point(x, y));
                         MinusMoney(50);
                         this.toolStripStatusLabel1.Text = "鳥かごを作った。" + "(-$50)";
 
@@ -758,11 +758,11 @@ namespace Game131029
                         break;
 
                     case 1:
-                        if (money < 35 || !this.cells[j][i].Birth())
+                        if (money < 35 || !this.cells[y][x].Birth())
                         {
                             return;
                         }
-                        this.livingList.Add(new Point(i, j));
+                        this.livingList.Add(new Point(x, y));
                         MinusMoney(35);
                         this.toolStripStatusLabel1.Text = "ひよこを買った。" + "(-$35)";
 
@@ -770,7 +770,7 @@ namespace Game131029
                         break;
 
                     case 2:
-                        if (money < 3 || !this.cells[j][i].Feed())
+                        if (money < 3 || !this.cells[y][x].Feed())
                         {
                             return;
                         }
@@ -781,7 +781,7 @@ namespace Game131029
                         break;
 
                     case 3:
-                        if (!this.cells[j][i].Kill())
+                        if (!this.cells[y][x].Kill())
                         {
                             return;
                         }
@@ -790,22 +790,22 @@ namespace Game131029
                         break;
 
                     case 4:
-                        int k = this.cells[j][i].Sell();
-                        if (k <= 0)
+                        int price = this.cells[y][x].Sell();
+                        if (price <= 0)
                         {
                             return;
                         }
-                        PlusMoney(k);
+                        PlusMoney(price);
                         // Point equality is by value, so this removes the entry for this cell from
                         // livingList.
-                        this.livingList.Remove(new Point(i, j));
-                        this.toolStripStatusLabel1.Text = "肉を売った。" + "(+$" + k.ToString() + ")";
+                        this.livingList.Remove(new Point(x, y));
+                        this.toolStripStatusLabel1.Text = "肉を売った。" + "(+$" + price.ToString() + ")";
 
                         PlaySound();
                         break;
 
                     case 5:
-                        if (money < 15 || !this.cells[j][i].Inject())
+                        if (money < 15 || !this.cells[y][x].Inject())
                         {
                             return;
                         }
