@@ -110,8 +110,8 @@ namespace Game131029
             // used only to test whether cursorCell lies on the grid.
             this.screenRect = new Rectangle(new Point(0, 0), this.unflickerPanel1.ClientSize);
 
-            // Indexed cells[row][column], that is cells[y][x]; 12 cells of 32 pixels fill the
-            // 320-pixel panel.
+            // Indexed cells[row][column], that is cells[y][x]; the 320-pixel panel shows the first
+            // 10 of the 12 cells a side, each 32 pixels.
             this.cells = new Cell[12][];
             for (int i = 0; i < 12; i += 1)
             {
